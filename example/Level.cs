@@ -39,6 +39,7 @@ public class Level {
             Set(star, "animator", star.gameObject.AddComponent<Animator>(), "starRenderer", starRenderer,
                 "activatedMaterial", activatedMaterial, "audioSource", star.gameObject.AddComponent<AudioSource>());
         }
+        stars[2].transform.rotation = new Quaternion(0, 0, 1, 0);
         for (int i = 0; i < lines.Length; i++) {
             LineController line = lines[i] = Add<LineController>("Line " + (i + 1), Vector3.zero);
             LineRenderer lineRenderer = line.gameObject.AddComponent<LineRenderer>();

@@ -41,14 +41,14 @@ public class LineController : MonoBehaviour {
         float distancePerUnit = star1.transform.position.magnitude - star0.transform.position.magnitude;
         // Roughly one point per degree between the stars plus both endpoints, e.g. 40 degrees
         // gives 42 points.
-        int positionCount = Mathf.CeilToInt(Quaternion.Angle(Quaternion.Euler(star0.transform.position), Quaternion.Euler(star1.transform.position))) + 2;
+        int positionCount = Mathf.CeilToInt(Vector3.Angle(star0.transform.position, star1.transform.position)) + 2;
         lineRenderer.positionCount = positionCount;
 
-        distancePerUnit /= positionCount;
+        distancePerUnit /= positionCount - 1;
 
         // Calculate the position for each unit
         for (int i = 1; i < positionCount - 1; i++) {
-            Vector3 dir = star0.transform.position + (star1.transform.position - star0.transform.position) / positionCount * i;
+            Vector3 dir = star0.transform.position + (star1.transform.position - star0.transform.position) / (positionCount - 1) * i;
             // Each inner point is pushed onto a radius blended from star0 to star1, so the line
             // follows the sphere surface.
             lineRenderer.SetPosition(i, dir.normalized * (star0.transform.position.magnitude + distancePerUnit * i));

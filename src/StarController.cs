@@ -23,7 +23,7 @@ public class StarController : MonoBehaviour {
         startMaterial = starRenderer.material;
 
         // Correct the rotation
-        transform.rotation = Quaternion.FromToRotation(transform.up, transform.position.normalized);
+        transform.rotation = Quaternion.FromToRotation(transform.up, transform.position.normalized) * transform.rotation;
 
         IsActivated = false;
         GoalController.Singleton.AddStarToTotal();

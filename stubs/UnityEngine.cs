@@ -168,6 +168,9 @@ public struct Vector3 {
     public float magnitude => MathF.Sqrt(Dot(this, this));
     public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
+    // Degrees between two directions.
+    public static float Angle(Vector3 from, Vector3 to) => MathF.Atan2(Cross(from, to).magnitude, Dot(from, to)) * 180f / MathF.PI;
+
     internal static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
     internal static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 
@@ -190,16 +193,6 @@ public struct Quaternion {
         float half = degrees * MathF.PI / 360f;
         Vector3 v = axis.normalized * MathF.Sin(half);
         return new Quaternion(v.x, v.y, v.z, MathF.Cos(half));
-    }
-
-    // Turns z degrees about the z axis, then x about the x axis, then y about the y axis.
-    public static Quaternion Euler(Vector3 euler) =>
-        AngleAxis(euler.y, Vector3.up) * AngleAxis(euler.x, new Vector3(1, 0, 0)) * AngleAxis(euler.z, new Vector3(0, 0, 1));
-
-    // Degrees between two rotations.
-    public static float Angle(Quaternion a, Quaternion b) {
-        float dot = MathF.Min(MathF.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 1f);
-        return MathF.Acos(dot) * 2f * 180f / MathF.PI;
     }
 
     // The shortest rotation that turns the direction from into the direction to.

@@ -17,6 +17,8 @@ public class GameTests {
         Assert.Equal(1f, Get<Animator>(star).GetFloat("Speed"));
         Assert.Same(level.activatedMaterial, Get<MeshRenderer>(star).material);
         Assert.True(Get<AudioSource>(star).isPlaying);
+        // star 3 was turned over in the scene
+        foreach (StarController placed in level.stars) Assert.True((placed.transform.up - placed.transform.position.normalized).magnitude < 1e-4f);
         level.Touch(1);
         level.stars[1].gameObject.SendMessage("OnTriggerEnter", new GameObject("Rock").AddComponent<Collider>());
         Assert.Equal("Stars collected: 1/3", level.counter.text);
@@ -40,6 +42,9 @@ public class GameTests {
         Vector3 start = level.stars[0].transform.position, end = level.stars[1].transform.position;
         Assert.Equal(start, first.GetPosition(0));
         Assert.Equal(end, first.GetPosition(first.positionCount - 1));
+        // a point a degree (68.9) and both ends, evenly spaced
+        Assert.Equal(71, first.positionCount);
+        Assert.Equal((first.GetPosition(1) - start).magnitude, (end - first.GetPosition(69)).magnitude, 3);
         float span = (end - start).magnitude;
         for (int i = 1; i < first.positionCount - 1; i++) {
             Vector3 point = first.GetPosition(i);
