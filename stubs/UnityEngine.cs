@@ -198,7 +198,7 @@ public struct Quaternion {
     // The shortest rotation that turns the direction from into the direction to.
     public static Quaternion FromToRotation(Vector3 from, Vector3 to) {
         Vector3 f = from.normalized, t = to.normalized, axis = Vector3.Cross(f, t);
-        float degrees = MathF.Atan2(axis.magnitude, Vector3.Dot(f, t)) * 180f / MathF.PI;
+        float degrees = Vector3.Angle(f, t);
         // along or against each other: any axis across them
         if (axis.magnitude < 1e-5f) axis = Vector3.Cross(f, MathF.Abs(f.x) < 0.9f ? new Vector3(1, 0, 0) : Vector3.up);
         return AngleAxis(degrees, axis);
